@@ -1,0 +1,7 @@
+public enum BoxType {
+    OneCoinBox,
+    GrowUpBox,
+    InvincibleBox,
+    BigBox,
+    ReviveBox
+}

@@ -1,0 +1,4 @@
+public enum BrickType {
+    CanDestroy,
+    NotDestroy
+}

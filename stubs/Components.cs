@@ -20,32 +20,24 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
+        static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>();
         internal static void Press(string id) { if (held.Add(id)) down.Add(id); }
-        internal static void Release(string id) { if (held.Remove(id)) up.Add(id); }
-        internal static void EndFrame() { down.Clear(); up.Clear(); }
+        internal static void Release(string id) => held.Remove(id);
+        internal static void EndFrame() => down.Clear();
         internal static void Clear() { held.Clear(); EndFrame(); }
         internal static bool Held(string id) => held.Contains(id);
         internal static bool Down(string id) => down.Contains(id);
         public static bool GetKey(KeyCode key) => Held(key.ToString());
         public static bool GetKeyDown(KeyCode key) => Down(key.ToString());
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key.ToString());
     }
 
     /// <summary>Kept in memory for the run.</summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        static T Get<T>(string key, T fallback) => values.TryGetValue(key, out object v) && v is T t ? t : fallback;
-        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
-        public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
+        static readonly Dictionary<string, int> values = new Dictionary<string, int>();
+        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out int v) ? v : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetFloat(string key, float value) => values[key] = value;
-        public static void SetString(string key, string value) => values[key] = value;
-        public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
     public static class Application
@@ -186,7 +178,7 @@ namespace UnityEngine
         }
     }
 
-    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+    public class CircleCollider2D : Collider2D { }
     public class PolygonCollider2D : Collider2D { }
 
     public struct ContactPoint2D { public Vector2 normal; }

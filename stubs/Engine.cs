@@ -166,7 +166,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map, List<Component> copies)
         {
-            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+            var copy = new GameObject(source.name) { tag = source.tag };
             copy.SetActiveQuietly(source.activeSelf);
             map[source] = copy;
             map[source.transform] = copy.transform;
@@ -204,7 +204,7 @@ namespace UnityEngine
         {
             if (inFrame) { sceneToLoad = name; return; }
             GameObject[] leaving;
-            while ((leaving = LiveObjects().Where(g => g.transform.parent is null && !g.keepOnLoad).ToArray()).Length > 0)
+            while ((leaving = LiveObjects().Where(g => g.transform.parent is null).ToArray()).Length > 0)
                 foreach (GameObject g in leaving) DestroyNow(g);
             activeScene = name;
             Build(() => SceneManager.RaiseLoaded(name));

@@ -35,7 +35,6 @@ namespace UnityEngine
 
         /// <summary>Takes effect at the end of the frame, or t seconds later.</summary>
         public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
-        public static void DontDestroyOnLoad(Object obj) { GameObject go = obj as GameObject ?? (obj as Component)?.gameObject; go.keepOnLoad = true; }
 
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Engine.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
@@ -44,12 +43,10 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool isPrefab, keepOnLoad;
+        internal bool isPrefab;
         bool m_active = true;
         public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -57,7 +54,6 @@ namespace UnityEngine
             Engine.all.Add(this);
         }
 
-        public GameObject gameObject => this;
         public Transform transform => (Transform)components[0];
         public bool activeSelf => m_active;
         public bool activeInHierarchy => m_active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
@@ -188,11 +184,7 @@ namespace UnityEngine
             }
         }
         public Vector3 lossyScale => m_parent is null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale);
-        public Quaternion rotation
-        {
-            get => m_parent is null ? localRotation : m_parent.rotation * localRotation;
-            set => localRotation = m_parent is null ? value : Quaternion.Inverse(m_parent.rotation) * value;
-        }
+        public Quaternion rotation => m_parent is null ? localRotation : m_parent.rotation * localRotation;
         public Vector3 position
         {
             get => m_parent is null ? localPosition : m_parent.position + m_parent.rotation * Vector3.Scale(m_parent.lossyScale, localPosition);

@@ -285,7 +285,6 @@ public class LevelTests : GameTest
         Play();
         GameObject first = Player;
         Host.Trigger(Player, Spawn("Spikes", Vector3.zero, null, typeof(BoxCollider2D), typeof(KillsOnTouch)));
-        Host.Trigger(Player, N("Spikes"));
         Assert.Equal(2, Pref("ReviveMushroom"));
         Host.Run(1.1f);
         Assert.False(first);

@@ -9,18 +9,18 @@ using Xunit;
 public class AreaTests : GameTest
 {
     static readonly Vector3 Far = new Vector3(50, 4, 0);
-    static void Target<T>(GameObject g) where T : Component
+    static Transform Exit(GameObject g)
     {
-        var exit = Scenes.Make(g.name + "Exit");
+        GameObject exit = Scenes.Make(g.name + "Exit");
         exit.transform.position = Far;
-        g.GetComponent<T>().GetType().GetField(typeof(T) == typeof(SendNextPos) ? "playerTrans" : "PlayerTransform").SetValue(g.GetComponent<T>(), exit.transform);
+        return exit.transform;
     }
 
     [Fact]
     public void Job28_AreaTransfers_SendNextPosWalksInThenTeleportsUnderTheCurtain()
     {
         Play();
-        GameObject pipe = Spawn("Pipe", new Vector3(1, 0, 0), Target<SendNextPos>, typeof(BoxCollider2D), typeof(SendNextPos));
+        GameObject pipe = Spawn("Pipe", new Vector3(1, 0, 0), g => g.GetComponent<SendNextPos>().playerTrans = Exit(g), typeof(BoxCollider2D), typeof(SendNextPos));
         Touch(pipe, Player, 1, 0);
         Assert.True(Ctrl.isMove);
         Host.Press(KeyCode.RightArrow);
@@ -49,7 +49,7 @@ public class AreaTests : GameTest
         GameObject shoot = Spawn("Shoot", Vector3.zero, g => Scenes.Make("GateTip", g, active: false), typeof(Image), typeof(ETCButton));
         GameObject gate = Spawn("Gate", Vector3.zero, g =>
         {
-            Target<DeliveryNextPos>(g);
+            g.GetComponent<DeliveryNextPos>().PlayerTransform = Exit(g);
             g.GetComponent<DeliveryNextPos>().TransferGateSprite = Scenes.Art("Gate");
             g.GetComponent<DeliveryNextPos>().ShootSprite = Scenes.Art("Shoot");
         }, typeof(BoxCollider2D), typeof(DeliveryNextPos));
@@ -70,7 +70,7 @@ public class AreaTests : GameTest
         Assert.Equal(Far, Player.transform.position);
         Assert.True(Ctrl.isMove);
 
-        GameObject hole = Spawn("Hole", Vector3.zero, Target<TransferNextPos>, typeof(BoxCollider2D), typeof(TransferNextPos));
+        GameObject hole = Spawn("Hole", Vector3.zero, g => g.GetComponent<TransferNextPos>().PlayerTransform = Exit(g), typeof(BoxCollider2D), typeof(TransferNextPos));
         Player.transform.position = Vector3.zero;
         Host.Trigger(Player, hole);
         Assert.False(Ctrl.isMove);

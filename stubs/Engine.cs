@@ -137,7 +137,6 @@ namespace UnityEngine
             var comp = (Component)obj;
             if (comp is MonoBehaviour mb && mb.awoken && comp.gameObject.IsLive)
             {
-                Stop(mb);
                 if (mb.enabled && comp.gameObject.activeInHierarchy) Call(mb, "OnDisable", null);
                 Call(mb, "OnDestroy", null);
                 Stop(mb);

@@ -120,6 +120,7 @@ public class ShopManager : MonoBehaviour {
             {
                 KeysManager.instance.RemoveKeyData();
             }
+            GameManager.Instance.KeysNamesList.Clear();
 
             //重置所有东西
             PlayerPrefs.SetInt("ReviveMushroom", 3);

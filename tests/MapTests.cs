@@ -233,6 +233,7 @@ public class MapTests : GameTest
         Play();
         Game.isGoCheckPoint = true;
         Game.unlockLevelStarList.Add("Star1");
+        Game.KeysNamesList.Add("Key1");
         PlayerPrefs.SetInt("NowBulletNum", 4);
         C<GameUImanager>("GameUI").CostCoinsResurrection();
         Host.Frame();
@@ -242,6 +243,7 @@ public class MapTests : GameTest
         Assert.Equal(0, Pref("NowBulletNum"));
         Assert.False(Game.isGoCheckPoint || Game.isRemindCostMoneyBuyCoins || Active("ShopPanel"));
         Assert.Empty(Game.unlockLevelStarList);
+        Assert.Empty(Game.KeysNamesList);
     }
 
     [Fact]

@@ -149,7 +149,7 @@ public static class Scenes
     static void Level(string name)
     {
         GameObject cam = Camera();
-        cam.AddComponent<ProCamera2D>();
+        var follow = cam.AddComponent<ProCamera2D>();
         var parallax = cam.AddComponent<ProCamera2DParallax>();
         foreach (int mask in new[] { 1, 2 })
             parallax.ParallaxLayers.Add(new ProCamera2DParallaxLayer { LayerMask = mask, ParallaxCamera = Add<Camera>("ParallaxCamera" + mask, cam) });
@@ -182,6 +182,7 @@ public static class Scenes
         Make("KeysManager").AddComponent<KeysManager>();
 
         Player();
+        follow.AddCameraTarget(Named["Player"].transform);
         if (name != "World1-1") return;
         var box = Add<Box>("CoinBox");
         box.transform.position = new Vector3(5, 3, 0);
@@ -224,7 +225,10 @@ public static class Scenes
         GameObject axe = Host.Prefab("Axe");
         axe.AddComponent<Rigidbody2D>();
         axe.AddComponent<SpriteRenderer>();
-        axe.AddComponent<Bullet>().horizontalSpeed = 8;
+        axe.AddComponent<BoxCollider2D>().isTrigger = true;
+        var thrown = axe.AddComponent<Bullet>();
+        thrown.horizontalSpeed = 8;
+        thrown.verticalSpeed = 4;
         controller.bullet = axe;
         controller.smallStarEffect = Host.Prefab("SmallStarEffect");
         controller.bigStarEffect = Host.Prefab("BigStarEffect");

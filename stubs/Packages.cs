@@ -1,7 +1,9 @@
-// Stand-ins for asset packages that the game's scripts use: the ProCamera2D camera (its targets and
-// parallax settings), the touch controls (ETCButton, ETCInput, reading the host's button presses),
-// and two packages that are imported but unused (DG.Tweening, CreativeSpore.RpgMapEditor). Own code.
+// Stand-ins for asset packages that the game's scripts use: the ProCamera2D camera (following its
+// targets; parallax settings), the touch controls (ETCButton, ETCInput, reading the host's button
+// presses), and two packages that are imported but unused (DG.Tweening, CreativeSpore.RpgMapEditor).
+// Own code.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,6 +14,13 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         public List<Transform> CameraTargets = new List<Transform>();
         public void AddCameraTarget(Transform target, float targetInfluenceH = 1f, float targetInfluenceV = 1f, float duration = 0f) => CameraTargets.Add(target);
         public void RemoveAllCameraTargets(float duration = 0f) => CameraTargets.Clear();
+
+        /// <summary>After the scripts' updates the camera stands at its targets' average x and y.</summary>
+        void LateUpdate()
+        {
+            if (CameraTargets.Count == 0) return;
+            transform.position = new Vector3(CameraTargets.Average(t => t.position.x), CameraTargets.Average(t => t.position.y), transform.position.z);
+        }
     }
 
     public class ProCamera2DParallaxLayer

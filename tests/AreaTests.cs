@@ -34,6 +34,7 @@ public class AreaTests : GameTest
         Assert.True(pipe.GetComponent<CurtainManager>());
         Host.Run(1f);
         Assert.Equal(Far, Player.transform.position);
+        Assert.Equal(Far, N("Main Camera").transform.position);
         Assert.Equal(1f, C<Image>("Curtain").fillAmount);
         Host.Run(1.6f);
         Assert.True(Ctrl.isMove && Player.GetComponent<SmartPlatformCollider>().EnableCollision2D);
@@ -93,7 +94,8 @@ public class AreaTests : GameTest
             m.bgOverTransform = Scenes.Make("BgEnd").transform;
             m.bgOverTransform.position = new Vector3(60, 0, 0);
         }, typeof(SpriteRenderer), typeof(BackGroundManager), typeof(BgAdaptCamera));
-        N("Main Camera").transform.position = new Vector3(50, 0, 0);
+        Player.transform.position = new Vector3(50, 0, 0);
+        Host.Frame();
         Host.Frame();
         Assert.Equal(23f, bg.transform.position.x, 3);
         Assert.Equal(new Vector2(16, 9), bg.GetComponent<SpriteRenderer>().size);

@@ -113,7 +113,7 @@ public class BossTests : GameTest
         GameObject Mini() => Spawn("Mini", new Vector3(2, 0, 0), g => Smoke(g), Enemy.Append(typeof(Egg_MiniBoss)).ToArray());
         GameObject stomped = Mini(), axed = Mini(), side = Mini();
         Stomp(stomped);
-        Host.Trigger(axed, Spawn("Axe", Vector3.zero, g => g.tag = "Bullet", typeof(BoxCollider2D)));
+        Host.Trigger(axed, UnityEngine.Object.Instantiate(Ctrl.bullet));
         Player.transform.position = side.transform.position - Vector3.right;
         Host.Trigger(Player, side);
         Assert.True(Dying(stomped) && Dying(axed) && !Dying(side));

@@ -75,18 +75,18 @@ public class LevelTests : GameTest
         Host.ReleaseButton("NewShoot");
         var axe = UnityEngine.Object.FindObjectsOfType<Bullet>().Single();
         Assert.InRange(axe.transform.position.x, 3f, 4f);
-        axe.verticalSpeed = 5;
         Host.Collide(axe.gameObject, N("CoinsManager"), new Vector2(0, 1));
-        Assert.Equal(10f, axe.GetComponent<Rigidbody2D>().velocity.y);
+        Assert.Equal(8f, axe.GetComponent<Rigidbody2D>().velocity.y);
         Host.Frame();
         Assert.True(axe);
         Host.Collide(axe.gameObject, N("CoinsManager"), new Vector2(-1, 0));
         Host.Frame();
         Assert.False(axe);
+        Player.transform.position = new Vector3(20, 0, 0);
         Host.PressButton("NewShoot");
-        Host.Frame();
-        N("Main Camera").transform.position = new Vector3(100, 0, 0);
-        Host.Run(0.1f);
+        Host.Run(0.5f);
+        Assert.InRange(UnityEngine.Object.FindObjectsOfType<Bullet>().Single().transform.position.x, 23f, 24f);
+        Host.Run(1f);
         Assert.Equal(0, Clones("Axe"));
     }
 

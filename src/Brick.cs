@@ -12,6 +12,8 @@ public class Brick : MonoBehaviour {
 	public Sprite hardBoxSprite;
 	public GameObject BrickBreakEffect;
 	private int rewardNum;
+	private bool isReward=true;
+	private bool isBroken;
 	void Awake () {
 		rewardNum=1;
 		// The tag is forced to Brick regardless of the inspector setting.
@@ -41,8 +43,11 @@ public class Brick : MonoBehaviour {
 					if(trans.gameObject.tag==Tags.Player_Big){
 						SoundManager.instance.PlayOtherSound(SoundManager.instance.boxAudio,SoundManager.instance.BoxFracture);
 						// Destroying the brick triggers OnDestroy, which spawns the break effect.
+						isBroken=true;
 						Destroy(gameObject);
-					}else{
+					}else if(isReward){
+						// isReward is false while the shake runs, so a long contact does not start a
+						// new shake from a raised position.
 						Shark(gameObject);
 					}
 				}
@@ -106,10 +111,16 @@ public class Brick : MonoBehaviour {
 		hash1.Add("oncompleteparams", new ArrayList {obj,begin});
 		iTween.MoveTo(obj, hash1);
 	}
+	private void SetIsRewardFalse(){
+		isReward=false;
+	}
+	private void SetIsRewardTrue(){
+		isReward=true;
+	}
 
 	void OnDestroy(){
-		// Runs on every destruction of a CanDestroy brick, not only when the player breaks it.
-		if(brickType==BrickType.CanDestroy){
+		// Only a brick the player broke spawns the effect, not one removed with its scene.
+		if(brickType==BrickType.CanDestroy && isBroken){
 			Instantiate(BrickBreakEffect,transform.position,Quaternion.identity);
 		}
 	}

@@ -1,4 +1,6 @@
 using UnityEngine;
+using System.Linq;
+using CreativeSpore.SmartColliders;
 
 public class CowBossManager : MonoBehaviour {
 
@@ -44,9 +46,9 @@ public class CowBossManager : MonoBehaviour {
 			b.transform.localScale = new Vector3 (cow_Scale, cow_Scale, cow_Scale);
 			b.transform.parent = transform;
 		} else {
-			// The stomped cow is still a child until its delayed Destroy, so a count of 1 means it
-			// is the last one.
-			if (transform.childCount <= 1) {
+			// Stomped cows stay children until their delayed Destroy, with their colliders off, so
+			// the last cow is stomped when no child has its collider on.
+			if (GetComponentsInChildren<SmartRectCollider2D> ().All (c => !c.enabled)) {
 				isPassLevel = true;
 			}
 		}

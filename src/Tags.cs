@@ -8,7 +8,7 @@ public class Tags : MonoBehaviour {
 	public const string player= "Player";
 	public const string growUpBox= "GrowUpBox"; 
 	public const string invincibleBox= "InvincibleBox";
-	public const string InvincibleStar = "InvinclbleStar";
+	public const string InvincibleStar = "InvincibleStar";
 	public const string Bullet= "Bullet";
 	public const string Mushroom= "Mushroom";
 	public const string Curtain= "Curtain";

@@ -147,9 +147,9 @@ public class LevelTests : GameTest
             g.GetComponent<Brick>().hardBoxSprite = Scenes.Art("HardBrick");
         }, typeof(SpriteRenderer), typeof(Brick));
         GameObject brick = Brick(BrickType.CanDestroy);
-        FromBelow(brick.transform);
+        for (int i = 0; i < 5; i++) { FromBelow(brick.transform); Host.Frame(); }
         Host.Run(0.3f);
-        Assert.True(brick);
+        Assert.Equal(2f, brick.transform.position.y, 3);
         Big();
         FromBelow(brick.transform);
         Host.Frame();
@@ -222,7 +222,7 @@ public class LevelTests : GameTest
     public void Job18_InvincibleStar_RisesMovesAndGivesTwentySeconds()
     {
         Play();
-        GameObject star = Pickup("Star", typeof(InvincibleStar), Tags.InvincibleStar);
+        GameObject star = Pickup("Star", typeof(InvincibleStar), "InvincibleStar");
         star.GetComponent<InvincibleStar>().horizontalSpeed = 3;
         MusicManager.instance.PlayMusic(MusicManager.instance.BGM_Title);
         Host.Run(2.1f);

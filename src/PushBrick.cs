@@ -63,7 +63,7 @@ public class PushBrick : MonoBehaviour {
 			if(collision.contacts[0].normal.y!=0){
 				return;
 			}
-			if(collision.gameObject.GetComponent<SmartPlatformController>().IsGrounded == true && collision.gameObject.GetComponent<SmartPlatformController>().horizontalCoefficient>0f ){
+			if(collision.gameObject.GetComponent<SmartPlatformController>().IsGrounded == true && collision.gameObject.GetComponent<SmartPlatformController>().horizontalCoefficient!=0f ){
 				if(collision.contacts[0].normal.x!=0){
 					if(collision.contacts[0].normal.y!=1 && Player.GetComponent<SmartPlatformCollider>().SkinBottomRayContacts.Contains(true)){
 						// Moves toward the player's facing (sign of localScale.x) at 2 * 1.84 =

@@ -27,7 +27,7 @@ public class Egg_Boss : MonoBehaviour {
 	[HideInInspector]
 	public float walkSpeed = 3f;
 
-	private float startSpeed = 2f;
+	private float startSpeed = 3f;
 	private float addedWalkSpeed = 5f;
 	private float AddSpeedTime;
 	private bool isAddSpeed;

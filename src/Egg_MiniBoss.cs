@@ -79,6 +79,10 @@ public class Egg_MiniBoss : MonoBehaviour {
 	/// </summary>
 	public void Kill()
 	{
+		// A minion that is already dying, still a child until its Destroy, is not killed twice.
+		if(isDying){
+			return;
+		}
 		SoundManager.instance.PlayOtherSound(SoundManager.instance.otherAudio,SoundManager.instance.Enemy_BeAttacked);
 		isDying = true;
 		m_animator.SetTrigger("Die");

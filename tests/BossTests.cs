@@ -58,7 +58,8 @@ public class BossTests : GameTest
         Host.Run(1.1f);
         Assert.Equal(new[] { -0.8f, 0.8f }, manager.GetComponentsInChildren<Cow_Boss>().Select(c => c.transform.localScale.x));
         foreach (Cow_Boss small in manager.GetComponentsInChildren<Cow_Boss>()) small.transform.localScale = new Vector3(0.4f, 0.4f, 1);
-        foreach (Cow_Boss small in manager.GetComponentsInChildren<Cow_Boss>()) { Stomp(small.gameObject); Host.Run(1.1f); }
+        foreach (Cow_Boss small in manager.GetComponentsInChildren<Cow_Boss>()) { Stomp(small.gameObject); Host.Run(0.5f); }
+        Host.Run(0.6f);
         Assert.Equal(0, manager.transform.childCount);
         AssertPassed();
     }
@@ -95,7 +96,7 @@ public class BossTests : GameTest
         Host.Run(0.7f);
         Assert.Equal(1, N("EggMinis").transform.childCount);
         Host.Run(1.5f);
-        Assert.Equal(2f, egg.GetComponent<Egg_Boss>().walkSpeed);
+        Assert.Equal(3f, egg.GetComponent<Egg_Boss>().walkSpeed);
         Assert.Equal(3, N("EggMinis").transform.childCount);
         Stomp(egg);
         Stomp(egg);

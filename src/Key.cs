@@ -21,7 +21,8 @@ public class Key : MonoBehaviour
 	/// </summary>
 	void OnTriggerEnter2D (Collider2D coll)
 	{
-		if (coll.tag == "Player") {
+		// A second player collider in the same step, before the Destroy, does not take the key again.
+		if (coll.tag == "Player" && !KeysManager.instance.keysNames.Contains (gameObject.name)) {
 			SoundManager.instance.PlayOtherSound (SoundManager.instance.propAudio, SoundManager.instance.Prop_key);
 			KeysManager.instance.GetKey (this.gameObject);
 			Destroy (this.gameObject);

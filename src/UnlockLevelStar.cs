@@ -54,7 +54,8 @@ public class UnlockLevelStar : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.gameObject.tag == "Player")
+        // A second player collider in the same step, before the Destroy, does not take the star again.
+        if (coll.gameObject.tag == "Player" && !UnlockLevelStarManager.Instance.starList.Contains(gameObject.name))
         {
             SoundManager.instance.PlayOtherSound(SoundManager.instance.propAudio, SoundManager.instance.Prop_BigStar);
             UnlockLevelStarManager.Instance.GetStar(gameObject);

@@ -46,7 +46,7 @@ public class UnlockLevelStarManager : MonoBehaviour {
 
     public void GetStar(GameObject star)
     {
-        // No duplicate check here; each star object destroys itself on pickup, so it reports once.
+        // No duplicate check here; each star object reports once, then destroys itself.
         starList.Add(star.name);
         StarShow();
     }

@@ -118,9 +118,9 @@ public class SendNextPos : MonoBehaviour
     IEnumerator SetSmartCollider()
     {
         yield return new WaitForSeconds(0.1f);
-        // Restores full scale after the shrink tween from Walk; it waits 0.1 s so it lands after
-        // the teleport.
-        player.transform.localScale = targetScale;
+        // Restores full scale, keeping the facing sign, after the shrink tween from Walk; it waits
+        // 0.1 s so it lands after the teleport.
+        player.transform.localScale = new Vector3(targetScale.x * Mathf.Sign(player.transform.localScale.x), targetScale.y, targetScale.z);
         isAddScirpt = true;
     }
 

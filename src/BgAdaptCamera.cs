@@ -19,7 +19,7 @@ public class BgAdaptCamera : MonoBehaviour
 	void Start () {
         canvas = GameObject.FindGameObjectWithTag("Canvas");
 
-        this.GetComponent<SpriteRenderer>().size = new Vector2(canvas.GetComponent<RectTransform>().rect.width, canvas.GetComponent<RectTransform>().rect.height) * ((RectTransform)canvas.GetComponent<RectTransform>()).localScale.x;
+        this.GetComponent<SpriteRenderer>().size = new Vector2(canvas.GetComponent<RectTransform>().rect.width, canvas.GetComponent<RectTransform>().rect.height) * canvas.GetComponent<RectTransform>().localScale.x;
 	}
 	// Update is called once per frame
 	void Update () {

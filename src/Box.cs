@@ -60,7 +60,7 @@ public class Box : MonoBehaviour {
 		if(boxType==BoxType.OneCoinBox && rewardNum>0 && isReward){
 			// The coin spawns 1/1.2 of the sprite height above the centre. For example, a sprite
 			// 1.2 tall puts it 1 unit up.
-			GameObject newCoin=Instantiate(coin,new Vector3(transform.position.x,transform.position.y+GetComponent<SpriteRenderer>().sprite.bounds.size.y/1.2f,transform.position.z),Quaternion.identity) as GameObject;
+			GameObject newCoin=Instantiate(coin,new Vector3(transform.position.x,transform.position.y+GetComponent<SpriteRenderer>().sprite.bounds.size.y/1.2f,transform.position.z),Quaternion.identity);
 			CoinsManager.instance.AddOneCoins();
 			MoveUp(newCoin);
 			Shark(gameObject);
@@ -97,7 +97,7 @@ public class Box : MonoBehaviour {
 	//无敌盒子，点击显示出一个无敌星星
 	private void InvincibleBoxEvent(){
 		if(boxType==BoxType.InvincibleBox && rewardNum>0 && isReward ){
-			GameObject star=Instantiate(invincibleStar,transform.position,Quaternion.identity) as GameObject;
+			GameObject star=Instantiate(invincibleStar,transform.position,Quaternion.identity);
 
 			Shark(gameObject);
 			rewardNum--;
@@ -116,7 +116,7 @@ public class Box : MonoBehaviour {
 			int ranNum=Random.Range(3,9);
 			for(int i=0;i<ranNum;i++){
 				float height=coin.GetComponent<SpriteRenderer>().size.y;
-				GameObject newCoin=Instantiate(coin,new Vector3(transform.position.x,transform.position.y+GetComponent<SpriteRenderer>().size.y/2+height/2.5f,transform.position.z),Quaternion.identity) as GameObject;
+				GameObject newCoin=Instantiate(coin,new Vector3(transform.position.x,transform.position.y+GetComponent<SpriteRenderer>().size.y/2+height/2.5f,transform.position.z),Quaternion.identity);
 				newCoin.GetComponent<Coins>().coinsType=CoinsType.UseRigidbody;
 			}
 

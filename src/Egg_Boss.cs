@@ -120,7 +120,7 @@ public class Egg_Boss : MonoBehaviour {
 	{
 		while(true){
 			yield return new WaitForSeconds(.6f);
-			GameObject _miniBoss = Instantiate(miniBoss,transform.position,Quaternion.identity)as GameObject;
+			GameObject _miniBoss = Instantiate(miniBoss,transform.position,Quaternion.identity);
 			_miniBoss.transform.parent = miniBosses;
 		}
 	}
@@ -172,7 +172,7 @@ public class Egg_Boss : MonoBehaviour {
 
 	private void playDieEffect()
 	{
-		GameObject mBossDieEffect = Instantiate(smokeEffect,transform.position,Quaternion.identity)as GameObject;
+		GameObject mBossDieEffect = Instantiate(smokeEffect,transform.position,Quaternion.identity);
 		Destroy(mBossDieEffect,2f);
 	}
 

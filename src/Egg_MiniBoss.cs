@@ -107,7 +107,7 @@ public class Egg_MiniBoss : MonoBehaviour {
 	
 	private void playDieEffect()
 	{
-		GameObject mBossDieEffect = Instantiate(smokeEffect,transform.position,Quaternion.identity)as GameObject;
+		GameObject mBossDieEffect = Instantiate(smokeEffect,transform.position,Quaternion.identity);
 		Destroy(mBossDieEffect,2f);
 	}
 	

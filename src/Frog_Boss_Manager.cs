@@ -36,7 +36,7 @@ public class Frog_Boss_Manager : MonoBehaviour {
 	{
 		// No more than three minions are kept alive as children at once.
 		if(transform.childCount < 3){
-			GameObject miniBoss = Instantiate(frog_Mini_BossPrefab,new Vector3(targetPos.x,targetPos.y+0.1f,targetPos.z),Quaternion.identity) as GameObject;
+			GameObject miniBoss = Instantiate(frog_Mini_BossPrefab,new Vector3(targetPos.x,targetPos.y+0.1f,targetPos.z),Quaternion.identity);
 			miniBoss.transform.parent = transform;
 		}
 	}

@@ -43,7 +43,7 @@ public class Worm_Boss : MonoBehaviour {
 
 	private void playDieEffect()
 	{
-		GameObject mBossDieEffect = Instantiate(smokeEffect,transform.position,Quaternion.identity)as GameObject;
+		GameObject mBossDieEffect = Instantiate(smokeEffect,transform.position,Quaternion.identity);
 		Destroy(mBossDieEffect,2f);
 	}
 }

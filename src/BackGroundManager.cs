@@ -53,7 +53,7 @@ public class BackGroundManager : MonoBehaviour {
         // Example: start 0, over 100 and bgOver 60 give a ratio of 40/100, so a camera x of 50
         // puts the background at defaultX + 20.
         targetDistance = BgActiveDistance * (m_Camera.transform.position.x-startTransform.position.x) / CameraActiveDistance;
-        (transform).position = new Vector3(targetDistance+defaultX, transform.position.y, transform.position.z);
+        transform.position = new Vector3(targetDistance+defaultX, transform.position.y, transform.position.z);
         if (isVerticalAdapt)                                                        //垂直从上往下运动
         {
             // Pins the background's y to the camera's bottom edge, which is camera y minus

@@ -97,7 +97,7 @@ public class Box : MonoBehaviour {
 	//无敌盒子，点击显示出一个无敌星星
 	private void InvincibleBoxEvent(){
 		if(boxType==BoxType.InvincibleBox && rewardNum>0 && isReward ){
-			GameObject star=Instantiate(invincibleStar,transform.position,Quaternion.identity);
+			Instantiate(invincibleStar,transform.position,Quaternion.identity);
 
 			Shark(gameObject);
 			rewardNum--;

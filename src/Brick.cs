@@ -57,7 +57,7 @@ public class Brick : MonoBehaviour {
 	//不可打烂的金币砖块
 	private void NotDestroyEvent(){
 		// rewardNum starts at 1, so exactly one coin is paid and later hits do nothing here.
-		if((brickType==BrickType.NotDestroy) && rewardNum>0 ){
+		if(brickType==BrickType.NotDestroy && rewardNum>0 ){
 			GameObject newCoin=Instantiate(coin,new Vector3(transform.position.x,transform.position.y+GetComponent<SpriteRenderer>().sprite.bounds.size.y/1.2f,transform.position.z),Quaternion.identity);
 			CoinsManager.instance.AddOneCoins();
 			MoveUp(newCoin);

@@ -67,7 +67,7 @@ public class Egg_Boss : MonoBehaviour {
 	private void Update()
 	{
 		// curtTime is never changed here, so isRendering stays false after the first frame.
-		isRendering = curtTime == lastTime ? false : true;
+		isRendering = curtTime != lastTime;
 		lastTime = curtTime;
 
 		if(!isDying){

@@ -52,7 +52,7 @@ public class InvincibleStar : MonoBehaviour
 	void Update ()
 	{
 		//判断是否被渲染
-		isRendering = curtTime != lastTime ? true : false;
+		isRendering = curtTime != lastTime;
 		//此帧的时间赋值给上一帧时间
 		lastTime = curtTime;
 

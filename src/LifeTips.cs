@@ -21,7 +21,7 @@ public class LifeTips : MonoBehaviour {
                 Tips[i].SetActive(false);
             }
         }
-        lifeText.text = "=" + PlayerPrefs.GetInt("ReviveMushroom", 0); ;
+        lifeText.text = "=" + PlayerPrefs.GetInt("ReviveMushroom", 0);
     }
 
 	void Start () {

@@ -36,7 +36,7 @@ public class PassLevelTrigger : MonoBehaviour {
                     XmlManager.Instance.UpdateXml(transform.GetChild(0).gameObject.name, "State", 1);
             }
             saveMamioState(coll.gameObject);
-            UnityToJava.Instance.UnityToJavaMethod("SubmitScore", new object[2] { "YOUR_LEADERBOARD_ID", XmlManager.Instance.GetStarNum() });
+            UnityToJava.Instance.UnityToJavaMethod("SubmitScore", "YOUR_LEADERBOARD_ID", XmlManager.Instance.GetStarNum());
             Debug.Log("I Have Star: " + XmlManager.Instance.GetStarNum());
             Debug.Log("Pass Game!!!");
         }
@@ -54,7 +54,7 @@ public class PassLevelTrigger : MonoBehaviour {
             {
                 XmlManager.Instance.UpdateXml(SceneManager.GetActiveScene().name, item, 1);
                 int starNum=PlayerPrefs.GetInt("Star", 0);
-                starNum=++starNum;
+                starNum++;
                 PlayerPrefs.SetInt("Star", starNum);
             }
         }

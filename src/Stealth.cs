@@ -21,7 +21,7 @@ public class Stealth : MonoBehaviour
 	{
 		// After 2 seconds the stealth flag is cleared; the component is removed 0.2 s later.
 		stealthTime -= Time.deltaTime;
-		if ((stealthTime <= 0)) {
+		if (stealthTime <= 0) {
 			GetComponent<SmartPlatformController> ().isStealth = false;
 			Destroy (this, 0.2f);
 		}

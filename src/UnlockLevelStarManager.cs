@@ -67,16 +67,13 @@ public class UnlockLevelStarManager : MonoBehaviour {
                 star1Star2Star3 = levelTemp.star1 + levelTemp.star2 + levelTemp.star3;
                 for (int i = 0; i < levelTemp.star1 + levelTemp.star2 + levelTemp.star3; i++)
                 {
-                    Color whiteStarColor = new Color(1, 1, 1, 1);
-                    stars.transform.GetChild(i).GetComponent<Image>().color = whiteStarColor;
+                    stars.transform.GetChild(i).GetComponent<Image>().color = Color.white;
                 }
             }
         }
         for (int i = 0; i < starList.Count; i++)
         {
-            
-            Color whiteStarColor = new Color(1, 1, 1, 1);
-            stars.transform.GetChild(i + star1Star2Star3).GetComponent<Image>().color = whiteStarColor;
+            stars.transform.GetChild(i + star1Star2Star3).GetComponent<Image>().color = Color.white;
         }
     }
 

@@ -16,7 +16,7 @@ public class CheckPoint : MonoBehaviour
     public LayerMask BackGround_3Layer;
     public LayerMask BackGround_4Layer;
     public float Xcoefficient=1;
-    public Color BgColor = new Color(0, 0, 0, 0);//创建Color并初始化为全透明
+    public Color BgColor = Color.clear;//创建Color并初始化为全透明
     void Awake()
     {
         // Tagged at runtime so other code can find checkpoints by the "CheckPoint" tag.

@@ -22,7 +22,7 @@ public class Coins: MonoBehaviour {
 		m_circleCollider2d.isTrigger = true;
 		//一开始的时候设置成看不见，后面根据类型判断是否为 看不见
 		if (coinsType == CoinsType.UseRigidbody) {
-			transform.localScale = new Vector3 (0f, 0f, 0f);
+			transform.localScale = Vector3.zero;
 		}
 	}
 
@@ -87,7 +87,7 @@ public class Coins: MonoBehaviour {
 	void Larger ()
 	{
 		Hashtable hash = new Hashtable ();
-		hash.Add ("scale", new Vector3 (1f, 1f, 1f));
+		hash.Add ("scale", Vector3.one);
 		hash.Add ("time", 1.5f);
 		iTween.ScaleTo (gameObject, hash);
 	}

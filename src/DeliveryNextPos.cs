@@ -180,7 +180,7 @@ public class DeliveryNextPos : MonoBehaviour
 
 	public float Xcoefficient = 1f;
 	//背景颜色
-	public Color BgColor=new Color(0,0,0,0);
+	public Color BgColor=Color.clear;
 	//得到rootPos的位置
 	Vector3 getRootPos ()
 	{

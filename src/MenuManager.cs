@@ -98,7 +98,7 @@ public class MenuManager : MonoBehaviour {
 
             foreach (GameObject o in levelMapMenuBtns)
             {
-                o.transform.localScale = new Vector3(1f, 1f, 1f);
+                o.transform.localScale = Vector3.one;
             }
 
             //由于id=0 是第一个按钮

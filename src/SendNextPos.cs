@@ -30,10 +30,10 @@ public class SendNextPos : MonoBehaviour
     private bool isAddScirpt = true;
     public float waitTime = 1.5f;
     private Vector3 vOne = new Vector3(0.5f, 0.5f, 1);
-    private Vector3 targetScale = new Vector3(1, 1, 1);
+    private Vector3 targetScale = Vector3.one;
     public bool isHorizontal = true;
     public float Xcoefficient = 1;
-    public Color BgColor = new Color(0, 0, 0, 0);
+    public Color BgColor = Color.clear;
 
     // Use this for initialization
     void Start()

@@ -24,7 +24,7 @@ public class TransferNextPos : MonoBehaviour {
     public LayerMask BackGround_4Layer;
     public float waitTime = 1.5f;
     public float Xcoefficient = 1;
-    public Color BgColor = new Color(0, 0, 0, 0);
+    public Color BgColor = Color.clear;
 
     // Use this for initialization
     void Start()

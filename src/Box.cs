@@ -63,7 +63,7 @@ public class Box : MonoBehaviour {
 			GameObject newCoin=Instantiate(coin,new Vector3(transform.position.x,transform.position.y+GetComponent<SpriteRenderer>().sprite.bounds.size.y/1.2f,transform.position.z),Quaternion.identity);
 			CoinsManager.instance.AddOneCoins();
 			MoveUp(newCoin);
-			Shark(gameObject);
+			Shake(gameObject);
 			rewardNum--;
 			Destroy(newCoin,0.4f);
 			if(rewardNum==0){
@@ -87,7 +87,7 @@ public class Box : MonoBehaviour {
 				}
 			}
 			
-			Shark(gameObject);
+			Shake(gameObject);
 			rewardNum--;
 			if(rewardNum==0){
 				StartCoroutine(StopItween());
@@ -99,7 +99,7 @@ public class Box : MonoBehaviour {
 		if(boxType==BoxType.InvincibleBox && rewardNum>0 && isReward ){
 			Instantiate(invincibleStar,transform.position,Quaternion.identity);
 
-			Shark(gameObject);
+			Shake(gameObject);
 			rewardNum--;
 			if(rewardNum==0){
 				StartCoroutine(StopItween());
@@ -120,7 +120,7 @@ public class Box : MonoBehaviour {
 				newCoin.GetComponent<Coins>().coinsType=CoinsType.UseRigidbody;
 			}
 
-			Shark(gameObject);
+			Shake(gameObject);
 			rewardNum--;
 			if(rewardNum==0){
 				// After its eighth hit a BigBox is destroyed instead of turning hard.
@@ -134,7 +134,7 @@ public class Box : MonoBehaviour {
 		if(boxType==BoxType.ReviveBox && rewardNum>0 && isReward ){
 			Instantiate(reviveMushroom,transform.position,Quaternion.identity);
 			
-			Shark(gameObject);
+			Shake(gameObject);
 			rewardNum--;
 			if(rewardNum==0){
 				StartCoroutine(StopItween());
@@ -161,7 +161,7 @@ public class Box : MonoBehaviour {
 
 	}
 	//抖动
-	private void Shark(GameObject obj){
+	private void Shake(GameObject obj){
 		// The start position is captured first so the second tween returns the box exactly where
 		// it was.
 		Vector3 begin = obj.transform.position;

@@ -48,7 +48,7 @@ public class Brick : MonoBehaviour {
 					}else if(isReward){
 						// isReward is false while the shake runs, so a long contact does not start a
 						// new shake from a raised position.
-						Shark(gameObject);
+						Shake(gameObject);
 					}
 				}
 			}
@@ -61,7 +61,7 @@ public class Brick : MonoBehaviour {
 			GameObject newCoin=Instantiate(coin,new Vector3(transform.position.x,transform.position.y+GetComponent<SpriteRenderer>().sprite.bounds.size.y/1.2f,transform.position.z),Quaternion.identity);
 			CoinsManager.instance.AddOneCoins();
 			MoveUp(newCoin);
-			Shark(gameObject);
+			Shake(gameObject);
 			
 			rewardNum--;
 			Destroy(newCoin,0.4f);
@@ -92,7 +92,7 @@ public class Brick : MonoBehaviour {
 		
 	}
 	//抖动
-	private void Shark(GameObject obj){
+	private void Shake(GameObject obj){
 		Vector3 begin = obj.transform.position;
 		
 		Hashtable hash = new Hashtable();

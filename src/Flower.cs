@@ -79,7 +79,7 @@ public class Flower : MonoBehaviour
 		iTween.MoveAdd (obj, hash);
 	}
 
-	void Shark ()
+	void Shake ()
 	{
 		
 	}

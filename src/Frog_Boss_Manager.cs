@@ -29,10 +29,10 @@ public class Frog_Boss_Manager : MonoBehaviour {
 	IEnumerator waitCreat(Vector3 targetPos)
 	{
 		yield return new WaitForSeconds(.5f);
-		creatForgMiniBoss(targetPos);
+		creatFrogMiniBoss(targetPos);
 	}
 
-	void creatForgMiniBoss(Vector3 targetPos)
+	void creatFrogMiniBoss(Vector3 targetPos)
 	{
 		// No more than three minions are kept alive as children at once.
 		if(transform.childCount < 3){

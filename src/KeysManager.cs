@@ -39,8 +39,8 @@ public class KeysManager : MonoBehaviour
 		if (transform.childCount > 0) {
 			foreach (Transform t in transform) {
 				if (keysNames.Count > 0) {
-					foreach (string youKeyName in keysNames) {			
-						if (t.gameObject.name.Equals (youKeyName)) {
+					foreach (string keyName in keysNames) {			
+						if (t.gameObject.name.Equals (keyName)) {
 							t.gameObject.SetActive (false);
 						}
 					}

@@ -27,9 +27,9 @@ public class SendNextPos : MonoBehaviour
     public LayerMask BackGround_3Layer;
     public LayerMask BackGround_4Layer;
     private bool isGoNewPos;
-    private bool isAddScirpt = true;
+    private bool isAddScript = true;
     public float waitTime = 1.5f;
-    private Vector3 vOne = new Vector3(0.5f, 0.5f, 1);
+    private Vector3 halfScale = new Vector3(0.5f, 0.5f, 1);
     private Vector3 targetScale = Vector3.one;
     public bool isHorizontal = true;
     public float Xcoefficient = 1;
@@ -59,9 +59,9 @@ public class SendNextPos : MonoBehaviour
             if (!isHorizontal || (player.GetComponent<SmartPlatformController>().IsGrounded && Mathf.Abs(collision.contacts[0].normal.y) == 0f && Mathf.Abs(collision.contacts[0].normal.x) > 0.5f && Mathf.Abs(player.GetComponent<SmartPlatformController>().horizontalCoefficient) > 0.5f))
             {
 
-                // isAddScirpt latches the transfer so the repeated Stay callbacks start it once.
+                // isAddScript latches the transfer so the repeated Stay callbacks start it once.
                 // It is set back to true only in SetSmartCollider, after the teleport.
-                if (isAddScirpt)
+                if (isAddScript)
                 {
                     // Collision, physics and input are switched off before the walk tween so
                     // nothing fights the scripted movement. ResetSth turns them back on.
@@ -71,7 +71,7 @@ public class SendNextPos : MonoBehaviour
                     Walk(player);
                     player.GetComponent<SmartPlatformController>().isUpdate = true;
                     player.GetComponent<SmartPlatformController>().SetNextState(SmartPlatformController.eState.Walking);
-                    isAddScirpt = false;
+                    isAddScript = false;
                     Camera.main.GetComponent<ProCamera2D>().RemoveAllCameraTargets(0);
                     // The camera follows the player alone from here, so it tracks the player
                     // through the teleport.
@@ -121,7 +121,7 @@ public class SendNextPos : MonoBehaviour
         // Restores full scale, keeping the facing sign, after the shrink tween from Walk; it waits
         // 0.1 s so it lands after the teleport.
         player.transform.localScale = new Vector3(targetScale.x * Mathf.Sign(player.transform.localScale.x), targetScale.y, targetScale.z);
-        isAddScirpt = true;
+        isAddScript = true;
     }
 
     /// <summary>
@@ -137,8 +137,8 @@ public class SendNextPos : MonoBehaviour
                 if (child.gameObject.activeInHierarchy && child.gameObject.tag == "Player_Big")
                 {
                     Hashtable ha = new Hashtable();
-                    ha.Add("x", vOne.x * Mathf.Sign(obj.transform.localScale.x));
-                    ha.Add("y", vOne.x);
+                    ha.Add("x", halfScale.x * Mathf.Sign(obj.transform.localScale.x));
+                    ha.Add("y", halfScale.x);
                     ha.Add("time", 1.0f);
                     iTween.ScaleTo(obj, ha);
 
@@ -226,15 +226,15 @@ public class SendNextPos : MonoBehaviour
     /// </summary>
     Vector3 getRootPos()
     {
-        float orthographicSize = Camera.main.orthographicSize * 2;
+        float height = Camera.main.orthographicSize * 2;
 
-        float orthographicWidth = orthographicSize * Camera.main.aspect * Xcoefficient;
+        float width = height * Camera.main.aspect * Xcoefficient;
 
         if (targetRootTransform == null)
         {
             return Vector3.zero;
         }
 
-        return new Vector3(targetRootTransform.position.x + orthographicWidth * 0.5f, targetRootTransform.position.y + orthographicSize * 0.5f, 0);
+        return new Vector3(targetRootTransform.position.x + width * 0.5f, targetRootTransform.position.y + height * 0.5f, 0);
     }
 }

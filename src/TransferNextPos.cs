@@ -130,15 +130,15 @@ public class TransferNextPos : MonoBehaviour {
     /// </summary>
     Vector3 getRootPos()
     {
-        float orthographicSize = Camera.main.orthographicSize * 2;
+        float height = Camera.main.orthographicSize * 2;
 
-        float orthographicWidth = orthographicSize * Camera.main.aspect * Xcoefficient;
+        float width = height * Camera.main.aspect * Xcoefficient;
 
         if (targetRootTransform == null)
         {
             return Vector3.zero;
         }
 
-        return new Vector3(targetRootTransform.position.x + orthographicWidth * 0.5f, targetRootTransform.position.y + orthographicSize * 0.5f, 0);
+        return new Vector3(targetRootTransform.position.x + width * 0.5f, targetRootTransform.position.y + height * 0.5f, 0);
     }
 }

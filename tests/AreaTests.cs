@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 28 to 31: area transfers, background, push brick and one-way trip.</summary>
+/// <summary>Area transfers, background, push brick and one-way trip.</summary>
 public class AreaTests : GameTest
 {
     static readonly Vector3 Far = new Vector3(50, 4, 0);
@@ -17,7 +17,7 @@ public class AreaTests : GameTest
     }
 
     [Fact]
-    public void Job28_AreaTransfers_SendNextPosWalksInThenTeleportsUnderTheCurtain()
+    public void AreaTransfers_SendNextPosWalksInThenTeleportsUnderTheCurtain()
     {
         Play();
         GameObject pipe = Spawn("Pipe", new Vector3(1, 0, 0), g => g.GetComponent<SendNextPos>().playerTrans = Exit(g), typeof(BoxCollider2D), typeof(SendNextPos));
@@ -44,7 +44,7 @@ public class AreaTests : GameTest
     }
 
     [Fact]
-    public void Job28_AreaTransfers_TransferAndDeliveryGates()
+    public void AreaTransfers_TransferAndDeliveryGates()
     {
         Play();
         GameObject shoot = Spawn("Shoot", Vector3.zero, g => Scenes.Make("GateTip", g, active: false), typeof(Image), typeof(ETCButton));
@@ -82,7 +82,7 @@ public class AreaTests : GameTest
     }
 
     [Fact]
-    public void Job29_Background_FollowsTheCameraAndFitsTheCanvas()
+    public void Background_FollowsTheCameraAndFitsTheCanvas()
     {
         Play();
         GameObject bg = Spawn("Background", new Vector3(3, 1, 0), g =>
@@ -102,7 +102,7 @@ public class AreaTests : GameTest
     }
 
     [Fact]
-    public void Job30_PushBrick_SlidesWhileTheGroundedPlayerPushes()
+    public void PushBrick_SlidesWhileTheGroundedPlayerPushes()
     {
         Play();
         GameObject brick = Spawn("PushBrick", new Vector3(1, 0, 0), null, typeof(Rigidbody2D), typeof(PushBrick));
@@ -120,7 +120,7 @@ public class AreaTests : GameTest
     }
 
     [Fact]
-    public void Job31_OneWayTrip_PatrolStartsWhenThePlayerStepsOn()
+    public void OneWayTrip_PatrolStartsWhenThePlayerStepsOn()
     {
         Play();
         GameObject lift = Spawn("Lift", Vector3.zero, g => g.GetComponent<PatrolBehaviour>().Path.AddRange(new[] { Vector3.zero, new Vector3(2, 0, 0) }),

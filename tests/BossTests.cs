@@ -5,7 +5,7 @@ using EngineHost;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 32 to 36: the boss levels.</summary>
+/// <summary>The boss levels.</summary>
 public class BossTests : GameTest
 {
     static readonly Type[] Enemy = { typeof(Rigidbody2D), typeof(Animator), typeof(SmartRectCollider2D), typeof(BoxCollider2D) };
@@ -42,7 +42,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void Job32_CowBoss_SplitsWhenStompedAndTheLastOnePassesTheLevel()
+    public void CowBoss_SplitsWhenStompedAndTheLastOnePassesTheLevel()
     {
         BossLevel();
         GameObject manager = Spawn("Cows", Vector3.zero, g => g.GetComponent<CowBossManager>().cow_Boss = Minion<Cow_Boss>("Cow"), typeof(CowBossManager));
@@ -65,7 +65,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void Job32_CowBoss_WalksRushesAtAGroundedPlayerAndHurtsFromTheSide()
+    public void CowBoss_WalksRushesAtAGroundedPlayerAndHurtsFromTheSide()
     {
         BossLevel();
         GameObject cow = Spawn("Cow", new Vector3(3, 0, 0), g => { g.GetComponent<Cow_Boss>().walkSpeed = 6; g.GetComponent<Cow_Boss>().attackDistance = 20; g.GetComponent<Cow_Boss>().moveDistance = 4; Smoke(g); }, Enemy.Append(typeof(Cow_Boss)).ToArray());
@@ -81,7 +81,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void Job33_EggBoss_FourStompsSpeedUpHatchAndKillTheMinions()
+    public void EggBoss_FourStompsSpeedUpHatchAndKillTheMinions()
     {
         BossLevel();
         GameObject egg = Spawn("Egg", new Vector3(5, 0, 0), g =>
@@ -108,7 +108,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void Job33_EggBoss_MinionDiesToStompAxeOrInvinciblePlayerAndHurtsOtherwise()
+    public void EggBoss_MinionDiesToStompAxeOrInvinciblePlayerAndHurtsOtherwise()
     {
         BossLevel();
         GameObject Mini() => Spawn("Mini", new Vector3(2, 0, 0), g => Smoke(g), Enemy.Append(typeof(Egg_MiniBoss)).ToArray());
@@ -125,7 +125,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void Job34_FrogBoss_AtMostThreeMinionsAndKillingAllPassesTheLevel()
+    public void FrogBoss_AtMostThreeMinionsAndKillingAllPassesTheLevel()
     {
         BossLevel();
         GameObject frogs = Spawn("Frogs", Vector3.zero, g => g.GetComponent<Frog_Boss_Manager>().frog_Mini_BossPrefab = Minion<Frog_MiniBoss>("Frog"), typeof(Frog_Boss_Manager));
@@ -138,7 +138,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void Job35_WormBoss_TailStompsTakeItsFourLives()
+    public void WormBoss_TailStompsTakeItsFourLives()
     {
         BossLevel();
         GameObject worm = Spawn("Worm", Vector3.zero, g => Smoke(g), typeof(Animator), typeof(Worm_Boss));
@@ -157,7 +157,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void Job36_BossLevelPass_SavesAsALevelPassAndShowsTheBossPanel()
+    public void BossLevelPass_SavesAsALevelPassAndShowsTheBossPanel()
     {
         BossLevel();
         Big();

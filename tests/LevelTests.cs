@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13 to 27: a level scene, the player and what it meets.</summary>
+/// <summary>A level scene, the player and what it meets.</summary>
 public class LevelTests : GameTest
 {
     static readonly Type[] MushroomParts = { typeof(Rigidbody2D), typeof(Animator), typeof(SmartRectCollider2D), typeof(SpriteRenderer), typeof(BoxCollider2D) };
@@ -34,7 +34,7 @@ public class LevelTests : GameTest
     static void FromBelow(Component target) => Touch(target.gameObject, Player, 0, -1);
 
     [Fact]
-    public void Job13_MoveJumpThrow_KeysAndButtonsDriveThePlayer()
+    public void MoveJumpThrow_KeysAndButtonsDriveThePlayer()
     {
         Play();
         Host.Press(KeyCode.RightArrow);
@@ -63,7 +63,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job13_MoveJumpThrow_AxeFliesBouncesAndIsRemovedOnAWallOrUnseen()
+    public void MoveJumpThrow_AxeFliesBouncesAndIsRemovedOnAWallOrUnseen()
     {
         Play();
         Ctrl.isShoot = true;
@@ -91,7 +91,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job14_QuestionBoxes_OneCoinBoxPaysOnceShakesAndTurnsHard()
+    public void QuestionBoxes_OneCoinBoxPaysOnceShakesAndTurnsHard()
     {
         Play();
         GameObject box = N("CoinBox");
@@ -111,7 +111,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job14_QuestionBoxes_EachTypeGivesItsReward()
+    public void QuestionBoxes_EachTypeGivesItsReward()
     {
         Play();
         FromBelow(BoxOf(BoxType.GrowUpBox));
@@ -136,7 +136,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job15_Bricks_BigBodyBreaksSmallShakesCoinBrickPaysOnce()
+    public void Bricks_BigBodyBreaksSmallShakesCoinBrickPaysOnce()
     {
         Play();
         GameObject Brick(BrickType type) => Spawn("Brick", new Vector3(0, 2, 0), g =>
@@ -165,7 +165,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job16_Coins_TakenCoinsAreSavedWithTheMultiplier()
+    public void Coins_TakenCoinsAreSavedWithTheMultiplier()
     {
         Play();
         GameObject coin = UnityEngine.Object.Instantiate(Scenes.CoinPrefab());
@@ -179,7 +179,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job17_Grow_MushroomGrowsTheSmallBodyAndSizesTheColliders()
+    public void Grow_MushroomGrowsTheSmallBodyAndSizesTheColliders()
     {
         Play();
         Host.Trigger(Player, Pickup("Mushroom", typeof(Mushroom)));
@@ -193,7 +193,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job17_Grow_FlowerArmsTheAxesAndGrowsTheSmallBody()
+    public void Grow_FlowerArmsTheAxesAndGrowsTheSmallBody()
     {
         PlayerPrefs.SetInt("MaxBulletNum", 6);
         Play();
@@ -204,7 +204,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job17_Grow_MushroomWalksWhenItRunsAndTurnsAtWalls()
+    public void Grow_MushroomWalksWhenItRunsAndTurnsAtWalls()
     {
         Play();
         GameObject mushroom = Pickup("Mushroom", typeof(Mushroom));
@@ -219,7 +219,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job18_InvincibleStar_RisesMovesAndGivesTwentySeconds()
+    public void InvincibleStar_RisesMovesAndGivesTwentySeconds()
     {
         Play();
         GameObject star = Pickup("Star", typeof(InvincibleStar), "InvincibleStar");
@@ -245,7 +245,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job19_ExtraLife_ReviveMushroomAddsALife()
+    public void ExtraLife_ReviveMushroomAddsALife()
     {
         PlayerPrefs.SetInt("ReviveMushroom", 3);
         Play();
@@ -257,7 +257,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job20_GettingHurt_BigShrinksAndHidesThenSmallDies()
+    public void GettingHurt_BigShrinksAndHidesThenSmallDies()
     {
         PlayerPrefs.SetInt("ReviveMushroom", 3);
         Play();
@@ -279,7 +279,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job21_DeathAndRestart_ALifeLeftRestartsTheLevel()
+    public void DeathAndRestart_ALifeLeftRestartsTheLevel()
     {
         PlayerPrefs.SetInt("ReviveMushroom", 3);
         Play();
@@ -293,7 +293,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job21_DeathAndRestart_KillColliderAndTimerKillTheLastLifeIntoGameOver()
+    public void DeathAndRestart_KillColliderAndTimerKillTheLastLifeIntoGameOver()
     {
         PlayerPrefs.SetInt("ReviveMushroom", 2);
         Play();
@@ -310,7 +310,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job22_Checkpoint_RestartPutsThePlayerThereWithItsStarsKeysAndParallax()
+    public void Checkpoint_RestartPutsThePlayerThereWithItsStarsKeysAndParallax()
     {
         PlayerPrefs.SetInt("ReviveMushroom", 3);
         SceneManager.sceneLoaded += (scene, mode) =>
@@ -344,7 +344,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job23_KeysAndDoors_AKeyOpensOneDoor()
+    public void KeysAndDoors_AKeyOpensOneDoor()
     {
         Play();
         GameObject key = Spawn("Key", Vector3.zero, g => g.transform.parent = N("KeysManager").transform, typeof(BoxCollider2D), typeof(Key));
@@ -363,7 +363,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job24_LevelStars_WonStarsAreHiddenAndTheHudCountsOnFromThem()
+    public void LevelStars_WonStarsAreHiddenAndTheHudCountsOnFromThem()
     {
         XmlManager.Instance.UpdateXml("World1-1", "Star1", 1);
         Play();
@@ -376,7 +376,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job25_PauseResumeBackToMapRestart()
+    public void PauseResumeBackToMapRestart()
     {
         Play();
         var ui = C<GameUImanager>("GameUI");
@@ -401,7 +401,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job26_ReviveAfterGameOver_CoinsOrAnAdRestartWithOneLife()
+    public void ReviveAfterGameOver_CoinsOrAnAdRestartWithOneLife()
     {
         PlayerPrefs.SetInt("ReviveMushroom", 1);
         PlayerPrefs.SetInt("Coins", 1500);
@@ -426,7 +426,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job27_PassALevel_SavesTheRunUnlocksTheNextAndPaysForTheTimeLeft()
+    public void PassALevel_SavesTheRunUnlocksTheNextAndPaysForTheTimeLeft()
     {
         Play();
         Big();

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 12: the map scene "Level".</summary>
+/// <summary>The map scene "Level".</summary>
 public class MapTests : GameTest
 {
     static string Text(string name) => C<Text>(name).text;
@@ -13,7 +13,7 @@ public class MapTests : GameTest
     static bool StarRow(string level, string row) => N(level).transform.Find("Stars/" + row).gameObject.activeInHierarchy;
 
     [Fact]
-    public void Job01_PlayerData_FirstRunValuesShownAndTitleMusicPlays()
+    public void PlayerData_FirstRunValuesShownAndTitleMusicPlays()
     {
         Load("Level");
         Assert.Equal(new[] { "0", "3", "0", "5" }, new[] { "StarText", "LifeText", "CoinsText", "BulletText" }.Select(Text));
@@ -23,7 +23,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job01_PlayerData_LaterRunsKeepTheSavedValues()
+    public void PlayerData_LaterRunsKeepTheSavedValues()
     {
         PlayerPrefs.SetInt("isFirst", 1);
         PlayerPrefs.SetInt("ReviveMushroom", 1);
@@ -32,7 +32,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job02_LevelButtons_FirstRunShowsTheOpenLevelAndTheFingerGuideOnce()
+    public void LevelButtons_FirstRunShowsTheOpenLevelAndTheFingerGuideOnce()
     {
         Load("Level");
         Assert.Equal("NotPass", Sprite("World1-1"));
@@ -43,7 +43,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job02_LevelButtons_EachStateHasItsSpriteNewMarkAndStarRow()
+    public void LevelButtons_EachStateHasItsSpriteNewMarkAndStarRow()
     {
         XmlManager.Instance.UpdateXml("World1-2", "State", 1);
         XmlManager.Instance.UpdateXml("World1-3", "State", 3);
@@ -59,7 +59,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job03_EnterLevel_PlayableLevelLoadsThroughTheTransitionScene()
+    public void EnterLevel_PlayableLevelLoadsThroughTheTransitionScene()
     {
         Load("Level");
         Btn("World1-1").LevelBtnEvent();
@@ -70,7 +70,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job03_EnterLevel_ClosedDoesNothingPricedAsksForStarsFreeUnlocks()
+    public void EnterLevel_ClosedDoesNothingPricedAsksForStarsFreeUnlocks()
     {
         XmlManager.Instance.UpdateXml("World2-1", "State", 1);
         Load("Level");
@@ -87,7 +87,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job04_UnlockWithStars_EnoughStarsPayAndLoad()
+    public void UnlockWithStars_EnoughStarsPayAndLoad()
     {
         XmlManager.Instance.UpdateXml("World2-1", "State", 1);
         Load("Level");
@@ -100,7 +100,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job04_UnlockWithStars_TooFewStarsShowTheNotEnoughPanel()
+    public void UnlockWithStars_TooFewStarsShowTheNotEnoughPanel()
     {
         XmlManager.Instance.UpdateXml("World2-1", "State", 1);
         Load("Level");
@@ -114,7 +114,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job05_WorldTabs_BeatenBossOpensTheNextWorldAndItsMapShows()
+    public void WorldTabs_BeatenBossOpensTheNextWorldAndItsMapShows()
     {
         XmlManager.Instance.UpdateXml("World1-Boss", "State", 3);
         XmlManager.Instance.UpdateXml("World2-1", "State", 1);
@@ -131,7 +131,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job06_MenuPanels_CoinReminderOpensTheShopAndButtonsSwitchPanels()
+    public void MenuPanels_CoinReminderOpensTheShopAndButtonsSwitchPanels()
     {
         Game.isRemindCostMoneyBuyCoins = true;
         Load("Level");
@@ -148,7 +148,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job07_MusicAndSound_SwitchesSaveAndAreObeyed()
+    public void MusicAndSound_SwitchesSaveAndAreObeyed()
     {
         Load("Level");
         C<PanelSwitch>("PanelSwitch").Setting();
@@ -171,7 +171,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job08_Language_ChoiceMarksItsButtonAndSwitchesTextsAndSprites()
+    public void Language_ChoiceMarksItsButtonAndSwitchesTextsAndSprites()
     {
         Load("Level");
         C<PanelSwitch>("PanelSwitch").Setting();
@@ -184,7 +184,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job09_Shop_CoinsBuyAxesLivesAndStars()
+    public void Shop_CoinsBuyAxesLivesAndStars()
     {
         PlayerPrefs.SetInt("Coins", 1000);
         Load("Level");
@@ -200,7 +200,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job09_Shop_AxesStopAtTenAndShortCoinsBuyNothing()
+    public void Shop_AxesStopAtTenAndShortCoinsBuyNothing()
     {
         PlayerPrefs.SetInt("Coins", 150);
         Load("Level");
@@ -216,7 +216,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job10_BuyCoinsWithMoney_ThePaymentAnswersUnpaidAndNoCoinsCome()
+    public void BuyCoinsWithMoney_ThePaymentAnswersUnpaidAndNoCoinsCome()
     {
         PlayerPrefs.SetInt("Coins", 20);
         Load("Level");
@@ -228,7 +228,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job11_CloseShopAfterReminder_ResetsTheRun()
+    public void CloseShopAfterReminder_ResetsTheRun()
     {
         Play();
         Game.isGoCheckPoint = true;
@@ -247,7 +247,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void Job12_LifeTips_OneTipAndTheLivesLeft()
+    public void LifeTips_OneTipAndTheLivesLeft()
     {
         Load("Level");
         N("LifeTipsPanel").SetActive(true);
